@@ -109,7 +109,11 @@ namespace Doozy
                 running = true;
                 // Each call subscribes the handler again on the reused SerialPort, so a second
                 // open without closeSerial makes every received byte go through the framers twice.
-                serialPort1.DataReceived += new SerialDataReceivedEventHandler(port_DataReceived);
+                // Mono never raises DataReceived, so elsewhere the polling loop reads instead.
+                if (utils.RunningPlatform() == Platform.Windows)
+                    serialPort1.DataReceived += new SerialDataReceivedEventHandler(port_DataReceived);
+                else
+                    new System.Threading.Thread(dataReceived) { IsBackground = true }.Start();
                 running = true;
 
 
@@ -416,9 +420,9 @@ namespace Doozy
 
 
         /// <summary>
-        /// Polling read loop that does the same framing as port_DataReceived. It is not called
-        /// anywhere in this class, and it must not run together with the event handler, because
-        /// both share the framer state.
+        /// Polling read loop that does the same framing as port_DataReceived. openSerial starts it
+        /// when not on Windows, in place of the event handler, because both share the framer
+        /// state.
         /// </summary>
         private static void dataReceived()
         {

@@ -1,0 +1,8 @@
+namespace Doozy
+{
+    public enum Platform
+    {
+        Windows,
+        Unix
+    };
+}
