@@ -25,7 +25,6 @@ namespace Doozy
         private static int tries = 0;
         private static DateTime lastHeard;
 
-        private static byte[] txHeader = null;
         private static ushort txStream = 0;
         private static int txCounter = 0;
         private static int rxStream = -1;
@@ -235,23 +234,26 @@ namespace Doozy
             }
         }
 
-        public static void sendHeader(byte[] header, ushort streamId)
+        /// <summary>
+        /// DCS has no header packet: a new stream id and counter start the stream.
+        /// </summary>
+        public static void startStream(ushort streamId)
         {
-            txHeader = (byte[])header.Clone();
             txStream = streamId;
             txCounter = 0;
         }
 
         /// <summary>
-        /// One 100-byte packet per frame, the header fields in each; nothing while unlinked.
+        /// One 100-byte packet per frame, with the header fields of DSTARhandler.dstarHeaderBytes
+        /// in each; nothing while unlinked.
         /// </summary>
         public static void sendVoice(byte[] ambe, byte seq, bool end)
         {
-            if (!linked || txHeader == null)
+            if (!linked)
                 return;
             byte[] packet = new byte[100];
             ascii("0001", packet, 0);
-            Buffer.BlockCopy(txHeader, 0, packet, 7, 36);
+            Buffer.BlockCopy(DSTARhandler.dstarHeaderBytes, 0, packet, 7, 36);
             packet[43] = (byte)txStream;
             packet[44] = (byte)(txStream >> 8);
             packet[45] = (byte)(end ? seq | 0x40 : seq);

@@ -28,7 +28,7 @@ namespace Doozy
             if (information.m_dstarmodes == information.DSTARMODES.DCS)
             {
                 if (!headerSent)
-                    DCSConnection.sendHeader(dstarHeaderBytes, sessionId);
+                    DCSConnection.startStream(sessionId);
                 DCSConnection.sendVoice(ambe, seq, end);
             }
             else

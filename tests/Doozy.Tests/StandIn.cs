@@ -40,6 +40,7 @@ namespace Doozy.Tests
         {
             var socat = new StandIn("socat", $"pty,raw,echo=0,link={name}0 pty,raw,echo=0,link={name}1");
             Until(() => File.Exists(name + "0") && File.Exists(name + "1"));
+            Thread.Sleep(200);
             return socat;
         }
 
