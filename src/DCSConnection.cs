@@ -88,37 +88,49 @@ namespace Doozy
 
         public static void unlink()
         {
-            if (udp == null)
+            // The socket is taken from the receive loop first, so the reflector's answer is
+            // not read as a refusal.
+            var client = close();
+            if (client == null)
                 return;
-            send(linkRequest(' ').Take(19).ToArray());
-            close();
+            try
+            {
+                byte[] packet = linkRequest(' ').Take(19).ToArray();
+                client.Send(packet, packet.Length, reflector);
+            }
+            catch (Exception)
+            {
+            }
+            client.Close();
             ChangeStatusTextDCS("Unlinked");
         }
 
-        private static void close()
+        /// <summary>
+        /// Ends the link and hands back its socket, which the receive loop no longer reads.
+        /// </summary>
+        private static UdpClient close()
         {
+            var client = udp;
+            udp = null;
             linked = false;
             if (timer != null)
                 timer.Stop();
             timer = null;
-            var client = udp;
-            udp = null;
-            if (client != null)
-                client.Close();
+            return client;
         }
 
         private static void onTimer(object sender, System.Timers.ElapsedEventArgs e)
         {
             if (!linked && ++tries >= linkTries)
             {
-                close();
+                close()?.Close();
                 ChangeStatusTextDCS("No answer from " + target);
             }
             else if (!linked)
                 send(linkRequest(target[target.Length - 1]));
             else if ((DateTime.Now - lastHeard).TotalMilliseconds > lostAfterMs)
             {
-                close();
+                close()?.Close();
                 ChangeStatusTextDCS("Link lost to " + target);
             }
         }
@@ -185,7 +197,7 @@ namespace Doozy
             }
             else if (data.Length == 14 && text.Substring(10, 3) == "NAK" && !linked)
             {
-                close();
+                close()?.Close();
                 ChangeStatusTextDCS("Refused by " + target);
             }
             else if (data.Length == 22)

@@ -77,37 +77,49 @@ namespace Doozy
 
         public static void unlink()
         {
-            if (udp == null)
+            // The socket is taken from the receive loop first, so the reflector's answer is
+            // not read as a refusal.
+            var client = close();
+            if (client == null)
                 return;
-            send(disconnect);
-            close();
+            try
+            {
+                byte[] packet = disconnect;
+                client.Send(packet, packet.Length, reflector);
+            }
+            catch (Exception)
+            {
+            }
+            client.Close();
             ChangeStatusTextDPLUS("Unlinked");
         }
 
-        private static void close()
+        /// <summary>
+        /// Ends the link and hands back its socket, which the receive loop no longer reads.
+        /// </summary>
+        private static UdpClient close()
         {
+            var client = udp;
+            udp = null;
             linked = false;
             if (timer != null)
                 timer.Stop();
             timer = null;
-            var client = udp;
-            udp = null;
-            if (client != null)
-                client.Close();
+            return client;
         }
 
         private static void onTimer(object sender, System.Timers.ElapsedEventArgs e)
         {
             if (!linked && ++tries >= linkTries)
             {
-                close();
+                close()?.Close();
                 ChangeStatusTextDPLUS("No answer from " + target);
             }
             else if (!linked)
                 send(connect);
             else if ((DateTime.Now - lastHeard).TotalMilliseconds > lostAfterMs)
             {
-                close();
+                close()?.Close();
                 ChangeStatusTextDPLUS("Link lost to " + target);
             }
             else
@@ -165,12 +177,12 @@ namespace Doozy
             }
             else if (data.Length == 8 && text.Substring(4) == "BUSY" && !linked)
             {
-                close();
+                close()?.Close();
                 ChangeStatusTextDPLUS("Refused by " + target);
             }
             else if (data.SequenceEqual(disconnect))
             {
-                close();
+                close()?.Close();
                 ChangeStatusTextDPLUS("Unlinked");
             }
             else if (data.Length >= 29 && text.Substring(2, 4) == "DSVT" && linked)

@@ -7,8 +7,6 @@ namespace Doozy.Properties
     {
         private static global::System.Resources.ResourceManager resourceMan;
 
-        private static global::System.Globalization.CultureInfo resourceCulture;
-
         internal static global::System.Resources.ResourceManager ResourceManager
         {
             get
@@ -23,7 +21,7 @@ namespace Doozy.Properties
         {
             get
             {
-                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("setup_icon_128", resourceCulture)));
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("setup_icon_128")));
             }
         }
 
@@ -31,7 +29,7 @@ namespace Doozy.Properties
         {
             get
             {
-                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("About__2", resourceCulture)));
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("About__2")));
             }
         }
 
@@ -39,7 +37,7 @@ namespace Doozy.Properties
         {
             get
             {
-                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ppdonate", resourceCulture)));
+                return ((global::System.Drawing.Bitmap)(ResourceManager.GetObject("ppdonate")));
             }
         }
     }

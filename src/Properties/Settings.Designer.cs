@@ -15,6 +15,17 @@ namespace Doozy.Properties
             }
         }
 
+        /// <summary>
+        /// Mono writes a setting that was not changed since the start as empty, so each one is
+        /// set again before saving.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (global::System.Configuration.SettingsProperty property in Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("DCS")]
         public string savedDSTARType

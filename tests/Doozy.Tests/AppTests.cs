@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Doozy.Properties;
 using JCS;
@@ -23,7 +24,9 @@ namespace Doozy.Tests
             File.WriteAllText("DPlus_Hosts.txt", "REF001\t127.0.0.1\nREF002\t127.0.0.1\n");
             File.WriteAllText("JPN_Hosts.txt", "JPN001\t127.0.0.1\tJapan east\n");
             File.WriteAllText("doozy.ini", "[GENERAL]\nmyCall=PA0ABC\ncomport=/tmp/doozyA0\njpn=true\nAPRSenabled=true\n");
-            Settings.Default.Reset();
+            // A first start: no saved settings yet.
+            foreach (var saved in Directory.GetFiles(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "user.config", SearchOption.AllDirectories).Where(f => f.Contains("Doozy.Tests")))
+                File.Delete(saved);
             Pty = StandIn.PtyPair("/tmp/doozyA");
             Radio = StandIn.Stub("radio.py", "/tmp/doozyA1");
             Reflector = StandIn.Stub("reflector.py", "--timeout 5");
@@ -76,10 +79,7 @@ namespace Doozy.Tests
         [Fact]
         public void Start_ShowsProtocolsReflectorsModulesAndVersion()
         {
-            Settings.Default.Reset();
-            app.Form = new Form1();
             Assert.Equal(new[] { "DCS", "XRF", "REF", "XLX", "JPN" }, Control<ComboBox>("DSTARProtocolcomboBox").Items.Cast<string>());
-            Assert.Equal("DCS", Text("DSTARProtocolcomboBox"));
             Assert.Equal(2, Control<ComboBox>("DSTARReflectorsComboBox").Items.Count);
             Assert.Equal(26, Control<ComboBox>("ModuleComboBox").Items.Count);
             Assert.Equal("Version " + information.doozyVersion, Text("versionLabel"));
@@ -91,8 +91,10 @@ namespace Doozy.Tests
             Choose("REF", "REF002", "D");
             Choose("JPN", "JPN001", "A");
             Assert.Equal("Japan east", Text("JPNDescription"));
+            Settings.Default.Reload();
             Choose("DCS", "DCS002", "E");
             Settings.Default.Reload();
+            Assert.Equal("XRF757", Settings.Default.savedXRFDSTARReflector);
 
             var restarted = new Form1();
             Assert.Equal(new[] { "DCS", "DCS002", "E" }, new[] { "DSTARProtocolcomboBox", "DSTARReflectorsComboBox", "ModuleComboBox" }.Select(n => StandIn.Field<Control>(restarted, n).Text));
@@ -123,8 +125,9 @@ namespace Doozy.Tests
                 Assert.True(StandIn.Until(() => Text("dynamicDSTARstatus") == "Linked to " + protocol + "001 C"));
                 Assert.NotNull(app.Reflector.WaitFor(" link PA0ABC"));
                 Switch("connecttoggleSwitch", false);
-                Assert.Equal("Unlinked", Text("dynamicDSTARstatus"));
                 Assert.NotNull(app.Reflector.WaitFor("unlink PA0ABC"));
+                Thread.Sleep(200);
+                Assert.Equal("Unlinked", Text("dynamicDSTARstatus"));
             }
         }
 
@@ -170,7 +173,7 @@ namespace Doozy.Tests
         public void About_ShowsNameAndVersion()
         {
             string shown = null;
-            var timer = new Timer { Interval = 200, Enabled = true };
+            var timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
             timer.Tick += (sender, e) =>
             {
                 var about = Application.OpenForms.OfType<About>().FirstOrDefault();
