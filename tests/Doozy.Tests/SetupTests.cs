@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using Xunit;
 
@@ -67,7 +68,7 @@ namespace Doozy.Tests
         }
 
         [Fact]
-        public void Download_WritesTheFile_AndAnHttpErrorKeepsTheOldOne()
+        public async Task Download_WritesTheFile_AndAnHttpErrorKeepsTheOldOne()
         {
             var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:18089/");
@@ -84,9 +85,9 @@ namespace Doozy.Tests
                 }
             }) { IsBackground = true }.Start();
             File.WriteAllText("list.txt", "old");
-            Assert.ThrowsAny<Exception>(() => FileDownloader.DownloadFileAsync("http://127.0.0.1:18089/missing", "list.txt", 5000).GetAwaiter().GetResult());
+            await Assert.ThrowsAnyAsync<Exception>(() => FileDownloader.DownloadFileAsync("http://127.0.0.1:18089/missing", "list.txt", 5000));
             Assert.Equal("old", File.ReadAllText("list.txt"));
-            FileDownloader.DownloadFileAsync("http://127.0.0.1:18089/ok", "list.txt", 5000).Wait();
+            await FileDownloader.DownloadFileAsync("http://127.0.0.1:18089/ok", "list.txt", 5000);
             Assert.Equal("new", File.ReadAllText("list.txt"));
             listener.Stop();
         }
