@@ -209,41 +209,31 @@ namespace Doozy
                 send(reply);
             }
             else if (data.Length == 100 && text.StartsWith("0001") && linked && text.Substring(7, 8) == target.PadRight(8).Substring(0, 8))
-                receiveVoice(data, text);
+                receiveVoice(data);
         }
 
         /// <summary>
-        /// A new stream id starts a transmission to the radio: the caller is set, then the header
-        /// goes out in the layout of DSTARhandler.dstarHeaderBytes.
+        /// A new stream id starts a transmission to the radio, its last frame ends it.
         /// </summary>
-        private static void receiveVoice(byte[] data, string text)
+        private static void receiveVoice(byte[] data)
         {
             int stream = data[43] | data[44] << 8;
             if (stream != rxStream)
             {
                 rxStream = stream;
                 rxEnded = false;
-                information.hisCall = text.Substring(31, 8).Trim();
-                information.hisCallsmall = text.Substring(39, 4).Trim();
+                DSTARhandler.headerToRadio(data, 7);
                 ChangeStatusCallDCS(information.hisCall);
-                byte[] header = new byte[39];
-                Buffer.BlockCopy(data, 7, header, 0, 36);
-                SerialTerminal.createICOMheadertoTerminal(header);
             }
             if (rxEnded)
                 return;
             if ((data[45] & 0x40) != 0)
             {
                 rxEnded = true;
-                DSTARSlowData.slowDavid(new byte[3], true);
-                SerialTerminal.createICOMVoiceEndtoTerminal();
+                DSTARhandler.endToRadio();
             }
             else
-            {
-                byte[] voice = new byte[12];
-                Buffer.BlockCopy(data, 46, voice, 0, 12);
-                SerialTerminal.createICOMVoicetoTerminal(voice);
-            }
+                DSTARhandler.voiceToRadio(data, 46);
         }
 
         /// <summary>

@@ -166,7 +166,8 @@ namespace Doozy
                 // login: 1C C0 04 00, the own call NUL padded to 16, DV019999
                 byte[] login = new byte[28];
                 Buffer.BlockCopy(new byte[] { 0x1C, 0xC0, 0x04, 0x00 }, 0, login, 0, 4);
-                Encoding.ASCII.GetBytes(information.myCall.Trim(), 0, information.myCall.Trim().Length, login, 4);
+                string call = information.myCall.Trim();
+                Encoding.ASCII.GetBytes(call, 0, call.Length, login, 4);
                 Encoding.ASCII.GetBytes("DV019999", 0, 8, login, 20);
                 send(login);
             }
@@ -203,24 +204,15 @@ namespace Doozy
                     return;
                 rxStream = stream;
                 rxEnded = false;
-                information.hisCall = text.Substring(44, 8).Trim();
-                information.hisCallsmall = text.Substring(52, 4).Trim();
-                byte[] header = new byte[39];
-                Buffer.BlockCopy(data, 20, header, 0, 36);
-                SerialTerminal.createICOMheadertoTerminal(header);
+                DSTARhandler.headerToRadio(data, 20);
             }
             else if (stream == rxStream && !rxEnded && (data[16] & 0x40) != 0)
             {
                 rxEnded = true;
-                DSTARSlowData.slowDavid(new byte[3], true);
-                SerialTerminal.createICOMVoiceEndtoTerminal();
+                DSTARhandler.endToRadio();
             }
             else if (stream == rxStream && !rxEnded && data.Length == 29)
-            {
-                byte[] voice = new byte[12];
-                Buffer.BlockCopy(data, 17, voice, 0, 12);
-                SerialTerminal.createICOMVoicetoTerminal(voice);
-            }
+                DSTARhandler.voiceToRadio(data, 17);
         }
 
         /// <summary>

@@ -40,6 +40,40 @@ namespace Doozy
             headerSent = true;
         }
 
+        /// <summary>
+        /// A new stream from the reflector: the caller is taken from its header fields (RPT2,
+        /// RPT1, UR, MY, MY2 from offset), then the header goes to the radio in the layout of
+        /// dstarHeaderBytes.
+        /// </summary>
+        public static void headerToRadio(byte[] packet, int offset)
+        {
+            information.hisCall = Encoding.ASCII.GetString(packet, offset + 24, 8).Trim();
+            information.hisCallsmall = Encoding.ASCII.GetString(packet, offset + 32, 4).Trim();
+            byte[] header = new byte[39];
+            Buffer.BlockCopy(packet, offset, header, 0, 36);
+            SerialTerminal.createICOMheadertoTerminal(header);
+        }
+
+        /// <summary>
+        /// The 9 voice and 3 slow-data bytes from offset, for the radio.
+        /// </summary>
+        public static void voiceToRadio(byte[] packet, int offset)
+        {
+            byte[] voice = new byte[12];
+            Buffer.BlockCopy(packet, offset, voice, 0, 12);
+            SerialTerminal.createICOMVoicetoTerminal(voice);
+        }
+
+        /// <summary>
+        /// The end of a stream from the reflector. Three zero slow-data bytes end it for the
+        /// slow-data decoder, as they do from the radio.
+        /// </summary>
+        public static void endToRadio()
+        {
+            DSTARSlowData.slowDavid(new byte[3], true);
+            SerialTerminal.createICOMVoiceEndtoTerminal();
+        }
+
         public static void increment_session_id()
         {
             sessionId++;
