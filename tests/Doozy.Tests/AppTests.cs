@@ -154,9 +154,8 @@ namespace Doozy.Tests
                 Assert.Contains("stream end: 43 frames, text 'Hello echo'", app.Reflector.WaitFor("stream end"));
                 Assert.Contains("MY=" + protocol + "001 E", app.Radio.WaitFor("header"));
 
-                Assert.True(StandIn.Until(() => Text("PTTlabel") == "RX"));
-                Assert.Equal("PA1XYZ", Text("dynamicCalllabel"));
-                Assert.Equal("/ TEST", Text("dynamicCalllabelSmall"));
+                // The labels are set one after another off the UI thread: wait for all of them.
+                Assert.True(StandIn.Until(() => Text("PTTlabel") == "RX" && Text("dynamicCalllabel") == "PA1XYZ" && Text("dynamicCalllabelSmall") == "/ TEST"));
                 Assert.Equal($"header RPT2={protocol}001 E RPT1=PA0ABC B UR=CQCQCQ MY=PA1XYZ/TEST", app.Radio.WaitFor("header"));
                 Assert.Equal("voice seq=0 ambe=9e8d3288261a3f61e8 slow=552d16", app.Radio.WaitFor("voice"));
                 Assert.NotNull(app.Radio.WaitFor("end"));
