@@ -107,9 +107,9 @@ namespace Doozy.Tests
         public void TerminalMode_ConnectsToTheRadio_AndDisconnects()
         {
             Switch("terminalModeToggleSwitch", true);
-            Assert.True(StandIn.Until(() => Text("terminalModeStatuslabel") == "Connected"));
+            // The label and then the switch are set off the UI thread: wait for both.
+            Assert.True(StandIn.Until(() => Text("terminalModeStatuslabel") == "Connected" && Control<ToggleSwitch>("connecttoggleSwitch").Enabled));
             Assert.Equal("APRS:ON", Text("APRSlabel"));
-            Assert.True(Control<ToggleSwitch>("connecttoggleSwitch").Enabled);
             Switch("terminalModeToggleSwitch", false);
             Assert.Equal("Disconnected", Text("terminalModeStatuslabel"));
             Assert.Equal("APRS:OFF", Text("APRSlabel"));
@@ -154,14 +154,15 @@ namespace Doozy.Tests
                 Assert.Contains("stream end: 43 frames, text 'Hello echo'", app.Reflector.WaitFor("stream end"));
                 Assert.Contains("MY=" + protocol + "001 E", app.Radio.WaitFor("header"));
 
-                // The labels are set one after another off the UI thread: wait for all of them.
-                Assert.True(StandIn.Until(() => Text("PTTlabel") == "RX" && Text("dynamicCalllabel") == "PA1XYZ" && Text("dynamicCalllabelSmall") == "/ TEST"));
+                // The labels and then the last-heard row are set one after another off the UI
+                // thread: wait for all of them.
+                var lastheard = Control<ListView>("lastheardListView");
+                Assert.True(StandIn.Until(() => Text("PTTlabel") == "RX" && Text("dynamicCalllabel") == "PA1XYZ" && Text("dynamicCalllabelSmall") == "/ TEST" && lastheard.Items.Count == rows + 1));
                 Assert.Equal($"header RPT2={protocol}001 E RPT1=PA0ABC B UR=CQCQCQ MY=PA1XYZ/TEST", app.Radio.WaitFor("header"));
                 Assert.Equal("voice seq=0 ambe=9e8d3288261a3f61e8 slow=552d16", app.Radio.WaitFor("voice"));
                 Assert.NotNull(app.Radio.WaitFor("end"));
                 Assert.True(StandIn.Until(() => Text("hisSlowDataText") == "Hello echo" && Text("hisSlowGPSDataText") == "52.20567, 5.20567"));
-                var row = Control<ListView>("lastheardListView").Items.Cast<ListViewItem>().Last();
-                Assert.Equal(rows + 1, Control<ListView>("lastheardListView").Items.Count);
+                var row = lastheard.Items.Cast<ListViewItem>().Last();
                 Assert.Equal(new[] { "PA1XYZ", protocol + "001 E" }, new[] { row.SubItems[1].Text, row.SubItems[2].Text });
                 Assert.True(StandIn.Until(() => Text("PTTlabel") == "IDLE"));
                 Switch("terminalModeToggleSwitch", false);
