@@ -23,7 +23,7 @@ namespace Doozy
         private static byte[] serial3_bufferM = new byte[ser3_in_buf_lenM + 1];
         private static int serial3_buffer_input_pointerM = 0;
         private static System.Timers.Timer aTimer = null;
-        private static byte longCounter = 0;
+        private static int longCounter = 0;
         public static bool queueFull = false;
         private static Int64 lastStream = 0;
 
@@ -57,6 +57,7 @@ namespace Doozy
 
 
         private static SerialPort serialPort1;
+        private static System.Threading.Thread reader = null;
 
         public static RADIOSTATUS m_radiostatus = RADIOSTATUS.DISCONNECTED;
 
@@ -107,18 +108,27 @@ namespace Doozy
                 serialPort1.WriteBufferSize = 2048;
                 serialPort1.Open();
                 running = true;
-                // Each call subscribes the handler again on the reused SerialPort, so a second
-                // open without closeSerial makes every received byte go through the framers twice.
+                // The SerialPort is reused when closeSerial was not called, so the handler is
+                // taken off before it is added, and a polling loop that still runs is kept
+                // instead of starting a second one.
                 // Mono never raises DataReceived, so elsewhere the polling loop reads instead.
                 if (utils.RunningPlatform() == Platform.Windows)
+                {
+                    serialPort1.DataReceived -= new SerialDataReceivedEventHandler(port_DataReceived);
                     serialPort1.DataReceived += new SerialDataReceivedEventHandler(port_DataReceived);
-                else
-                    new System.Threading.Thread(dataReceived) { IsBackground = true }.Start();
+                }
+                else if (reader == null || !reader.IsAlive)
+                {
+                    reader = new System.Threading.Thread(dataReceived) { IsBackground = true };
+                    reader.Start();
+                }
                 running = true;
 
 
                 // A new timer is created on every call. An earlier one that closeSerial did not
-                // stop keeps firing.
+                // stop is stopped first.
+                if (aTimer != null)
+                    aTimer.Stop();
                 aTimer = new System.Timers.Timer();
                 aTimer.Elapsed += new System.Timers.ElapsedEventHandler(OnTimedEvent);
                 aTimer.Interval = 1000;
@@ -357,9 +367,9 @@ namespace Doozy
                     if (ambe[9] == 0 && ambe[10] == 0 && ambe[11] == 0)
                     {
 
-                        // Setting lastStatus to 0 keeps the next status frame from counting as a
-                        // repeat toward the hang check.
-                        lastStatus = 0;
+                        // Setting lastStatus to a value other than 0 or 1 keeps the next status
+                        // frame from counting as a repeat toward the hang check.
+                        lastStatus = 0x99;
 
 
 
@@ -652,7 +662,7 @@ namespace Doozy
             byte[] comBuffer = new byte[17];
             comBuffer[0] = 16;
             comBuffer[1] = 34;
-            comBuffer[2] = longCounter;
+            comBuffer[2] = (byte)longCounter;
             comBuffer[3] = (byte)(longCounter % 21);
 
             Buffer.BlockCopy(voice, 0, comBuffer, 4, 12);
@@ -677,7 +687,7 @@ namespace Doozy
             byte[] comBuffer = new byte[17];
             comBuffer[0] = 16;
             comBuffer[1] = 34;
-            comBuffer[2] = longCounter;
+            comBuffer[2] = (byte)longCounter;
 
             Buffer.BlockCopy(textDest, 0, comBuffer, 4, 12);
 

@@ -198,6 +198,7 @@ namespace Doozy
             this.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
             this.Name = "SetupForm";
             this.Text = "Setup";
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.SetupForm_FormClosed);
             this.groupBox1.ResumeLayout(false);
             this.groupBox1.PerformLayout();
             this.groupBox2.ResumeLayout(false);

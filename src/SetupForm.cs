@@ -35,7 +35,7 @@ namespace Doozy
 
         /// <summary>
         /// Fills the port list first, so the saved port can be selected. When the saved port is not
-        /// found, FindString returns -1, which leaves nothing selected.
+        /// found, FindStringExact returns -1, which leaves nothing selected.
         /// </summary>
         public SetupForm()
         {
@@ -63,7 +63,7 @@ namespace Doozy
             CallTextBox.Text = ini.GetValue("GENERAL", "myCall", "NOCALL");
             _call = ini.GetValue("GENERAL", "myCall", "NOCALL");
             _icomcomport = ini.GetValue("GENERAL", "comport", "COM1");
-            int index = comboBox1.FindString(_icomcomport);
+            int index = comboBox1.FindStringExact(_icomcomport);
             comboBox1.SelectedIndex = index;
 
             this.APRSCheckBox.Checked = ini.GetValue("GENERAL", "APRSenabled", false);
@@ -133,9 +133,9 @@ namespace Doozy
 
         private void saveButton_Click(object sender, EventArgs e)
         {
-            // This checks the call loaded at startup, not the text now in the box. What gets saved
-            // is the box text, uppercased, with everything but letters and digits removed.
-            if (_call.Trim().Length > 8)
+            // This checks the text now in the box. What gets saved is the box text, uppercased,
+            // with everything but letters and digits removed.
+            if (CallTextBox.Text.Trim().Length > 7)
             {
                 MessageBox.Show("Call can not exceed 7 characters!");
                 return;
@@ -203,6 +203,15 @@ namespace Doozy
             information.terminalSerial = ini.GetValue("GENERAL", "comport", "COM1");
             information.JPN = ini.GetValue("GENERAL", "jpn", false);
             information.APRSenabled = ini.GetValue("GENERAL", "APRSenabled", false);
+        }
+
+        /// <summary>
+        /// The APRS box sets information.APRSenabled at once, so closing without Save (Cancel, or
+        /// the window's close box) reads the saved settings back.
+        /// </summary>
+        private void SetupForm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            loadConfig();
         }
 
         private void APRSCheckBox_CheckedChanged(object sender, EventArgs e)

@@ -91,6 +91,29 @@ namespace Doozy.Tests
             Assert.True(Heard(new byte[] { 0x03, 0x99, 1, 0xFF, 0x03, 0x99, 2, 0xFF, 0x03, 0x99, 3, 0xFF }, 2000));
         }
 
+        /// <summary>
+        /// A stream to the radio longer than the 256 of byte 2's counter keeps its 21-frame cycle.
+        /// </summary>
+        [Fact]
+        public void VoiceToTheRadio_KeepsTheFrameCycle_PastTheByteCounter()
+        {
+            for (int i = 0; i < 300; i++)
+                SerialTerminal.createICOMVoicetoTerminal(new byte[12]);
+            SerialTerminal.createICOMVoiceEndtoTerminal();
+            var seqs = new List<int>();
+            Assert.True(StandIn.Until(() =>
+            {
+                while (radio.BytesToRead > 0)
+                    heard.Add((byte)radio.ReadByte());
+                seqs.Clear();
+                for (int i = 0; i + 16 < heard.Count; i++)
+                    if (heard[i] == 16 && heard[i + 1] == 0x22 && heard[i + 16] == 0xFF)
+                        seqs.Add(heard[i + 3]);
+                return seqs.Count == 301;
+            }));
+            Assert.Equal(Enumerable.Range(seqs[0], 301).Select(i => i % 21 | (i == seqs[0] + 300 ? 0x40 : 0)), seqs);
+        }
+
         [Fact]
         public void RxTxStatus_RaisesOneEventPerChange_ThenIdle()
         {

@@ -18,7 +18,7 @@ namespace Doozy.Tests
         }
 
         [Fact]
-        public void Setup_ShowsDoozyIni_AndSaveWritesIt()
+        public void Setup_ShowsDoozyIni_SaveWritesIt_AndCancelKeepsIt()
         {
             File.WriteAllText("doozy.ini", "[GENERAL]\nmyCall=PA0ABC\ncomport=/tmp/radio\nAPRSenabled=true\n");
             var setup = new SetupForm();
@@ -31,6 +31,18 @@ namespace Doozy.Tests
             Assert.Throws<TargetInvocationException>(() => StandIn.Call(setup, "saveButton_Click"));
             Assert.Equal(new[] { "[GENERAL]", "myCall=PA1XYZ", "comport=/tmp/radio", "APRSenabled=false" }, File.ReadAllLines("doozy.ini"));
             Assert.Equal("PA1XYZ", information.myCall);
+            Assert.False(information.APRSenabled);
+
+            // The APRS box ticked, then Cancel: the saved setting stays the one in use.
+            setup = new SetupForm();
+            var timer = new System.Windows.Forms.Timer { Interval = 200, Enabled = true };
+            timer.Tick += (sender, e) =>
+            {
+                timer.Stop();
+                StandIn.Field<CheckBox>(setup, "APRSCheckBox").Checked = true;
+                StandIn.Field<Button>(setup, "cancelButton").PerformClick();
+            };
+            setup.ShowDialog();
             Assert.False(information.APRSenabled);
         }
 
