@@ -13,7 +13,6 @@ namespace Doozy
 {
     public partial class SetupForm : Form
     {
-        private static string _call;
         private static string _icomcomport;
 
         /// <summary>
@@ -61,7 +60,6 @@ namespace Doozy
             }
 
             CallTextBox.Text = ini.GetValue("GENERAL", "myCall", "NOCALL");
-            _call = ini.GetValue("GENERAL", "myCall", "NOCALL");
             _icomcomport = ini.GetValue("GENERAL", "comport", "COM1");
             int index = comboBox1.FindStringExact(_icomcomport);
             comboBox1.SelectedIndex = index;
