@@ -192,9 +192,9 @@ namespace Doozy
 
 
         /// <summary>
-        /// Watchdog, run once a second. Times are in milliseconds, since a tick is 100 ns and Ticks
-        /// / 10000 gives ms. Pings go out only when nothing has been sent or received for over 300
-        /// ms. Otherwise the link counts as alive.
+        /// Watchdog, run once a second. Times are in milliseconds (Ticks / TicksPerMillisecond).
+        /// Pings go out only when nothing has been sent or received for over 300 ms. Otherwise the
+        /// link counts as alive.
         /// </summary>
         private static void OnTimedEvent(object sender, System.Timers.ElapsedEventArgs e)
         {
@@ -202,15 +202,15 @@ namespace Doozy
 
             if (running == true)
             {
-                if ((DateTime.Now.Ticks / 10000) - busyTime > 300)
+                if ((DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond) - busyTime > 300)
                     sendPing();
                 else
-                    lastPing = DateTime.Now.Ticks / 10000;
+                    lastPing = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 
                 // With no ping reply for 3 s (for example lastPing = 10000 ms and now = 13001 ms),
                 // the state goes back to CONNECTING and the reset burst is sent again. The burst
                 // then repeats every second until the radio answers.
-                if ((DateTime.Now.Ticks / 10000) - lastPing > 3000)
+                if ((DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond) - lastPing > 3000)
                 {
                     m_radiostatus = RADIOSTATUS.CONNECTING;
                     ChangeStatusTextStatus(RADIOSTATUS.CONNECTING);
@@ -266,7 +266,7 @@ namespace Doozy
         /// </summary>
         private static void processFromSerial(byte[] comBuffer)
         {
-            busyTime = DateTime.Now.Ticks / 10000;
+            busyTime = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 
             switch (comBuffer[1])
             {
@@ -277,7 +277,7 @@ namespace Doozy
                     }
 
                     m_radiostatus = RADIOSTATUS.CONNECTED;
-                    lastPing = DateTime.Now.Ticks / 10000;
+                    lastPing = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 
                     break;
 
@@ -627,7 +627,7 @@ namespace Doozy
         /// </summary>
         public static void createICOMheadertoTerminal(byte[] icomHeader)
         {
-            busyTime = DateTime.Now.Ticks / 10000;
+            busyTime = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
             RXTXTimer2.RX();
             byte[] comBuffer = new byte[42];
 
@@ -651,7 +651,7 @@ namespace Doozy
         public static void createICOMVoicetoTerminal(byte[] voice)
         {
 
-            busyTime = DateTime.Now.Ticks / 10000;
+            busyTime = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
             RXTXTimer2.RX();
 
             byte[] miniBuff = new byte[3];
@@ -680,7 +680,7 @@ namespace Doozy
         /// </summary>
         public static void createICOMVoiceEndtoTerminal()
         {
-            busyTime = DateTime.Now.Ticks / 10000;
+            busyTime = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
             RXTXTimer2.RX();
 
             byte[] textDest = new byte[12];
