@@ -693,7 +693,6 @@ namespace Doozy
 
             comBuffer[16] = 0xff;
 
-            Buffer.BlockCopy(textDest, 0, comBuffer, 4, 12);
             comBuffer[3] = (byte)((longCounter % 21) | 0x40);
             longCounter = 0;
             ICOMQueus.addQueue(comBuffer);
