@@ -561,9 +561,8 @@ namespace Doozy
             ListView.SelectedListViewItemCollection selectedListViewItemCollection = this.lastheardListView.SelectedItems;
             string text = "";
 
-            foreach (object obj in selectedListViewItemCollection)
+            foreach (ListViewItem lvi in selectedListViewItemCollection)
             {
-                ListViewItem lvi = (ListViewItem)obj;
                 text = lvi.SubItems[1].Text;
             }
             Process.Start("https://www.qrz.com/db/" + text);
