@@ -116,7 +116,7 @@ namespace Doozy
             this.GPSpictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
             this.GPSpictureBox.TabIndex = 16;
             this.GPSpictureBox.TabStop = false;
-            this.GPSpictureBox.Click += new System.EventHandler(this.pictureBox1_Click);
+            this.GPSpictureBox.Click += new System.EventHandler(this.GPSpictureBox_Click);
             // 
             // hisSlowGPSDataText
             // 

@@ -549,7 +549,7 @@ namespace Doozy
             Process.Start("https://www.paypal.com/donate?hosted_button_id=YOUR_BUTTON_ID");
         }
 
-        private void pictureBox1_Click(object sender, EventArgs e)
+        private void GPSpictureBox_Click(object sender, EventArgs e)
         {
             Process.Start("https://www.google.com/maps/?q=" + information.lat + "," + information.lon);
         }
