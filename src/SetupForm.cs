@@ -225,8 +225,8 @@ namespace Doozy
         /// </summary>
         private void CallTextBox_TextChanged(object sender, EventArgs e)
         {
-            char[] charsToTrim = { '/', '\\', '-', ' ' };
-            if (CallTextBox.Text.IndexOfAny(charsToTrim) >= 0)
+            char[] illegalChars = { '/', '\\', '-', ' ' };
+            if (CallTextBox.Text.IndexOfAny(illegalChars) >= 0)
             {
                 MessageBox.Show("Your Call contains illegal characters. \n Only use your call. No additional characters.");
                 return;
